@@ -56,7 +56,7 @@ public class RetroDataBase : MonoBehaviour {
     {
         for (int i = 0; i <= 10;i++)
         {
-
+            PlayerPrefs.SetInt("Car" + i + "Status", i == 0 ? 0 : 1);
         }
     }
 	// Update is called once per frame
