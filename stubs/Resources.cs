@@ -24,6 +24,7 @@ namespace UnityEngine {
 		internal GameObject Build () {
 			Dictionary<string, GameObject> objects = new Dictionary<string, GameObject> ();
 			List<(GameObject, string, string)> fields = new List<(GameObject, string, string)> ();
+			GameObject root = null;
 			Engine.building = true;
 			foreach (string line in lines.Select (l => l.Split ('#')[0].Trim ()).Where (l => l != "")) {
 				string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
@@ -33,6 +34,9 @@ namespace UnityEngine {
 					gameObject.transform.parent = objects[words[0].Substring (0, slash)].transform;
 				}
 				objects[words[0]] = gameObject;
+				if (root == null) {
+					root = gameObject;
+				}
 				foreach (string word in words.Skip (1)) {
 					int equals = word.IndexOf ('=');
 					if (equals < 0) {
@@ -46,10 +50,7 @@ namespace UnityEngine {
 				Set (gameObject, key, value, objects);
 			}
 			Engine.building = false;
-			GameObject root = objects[lines.First (l => l.Split ('#')[0].Trim () != "").Trim ().Split (' ')[0]];
-			if (root.activeInHierarchy) {
-				Engine.AwakeTree (root);
-			}
+			Engine.AwakeTree (root);
 			return root;
 		}
 

@@ -472,13 +472,13 @@ namespace UnityEngine {
 			routines.RemoveAll (r => !r.owner);
 			timers.RemoveAll (t => !t.owner);
 			foreach (Routine routine in routines.ToList ()) {
-				if (routine.owner && routine.owner.gameObject.activeInHierarchy && routine.frame < frame && routine.due <= Time.time) {
+				if (routine.owner.gameObject.activeInHierarchy && routine.frame < frame && routine.due <= Time.time) {
 					routines.Remove (routine);
 					Step (routine);
 				}
 			}
 			foreach (Timer timer in timers.ToList ()) {
-				if (timers.Contains (timer) && timer.owner && timer.frame < frame && timer.due <= Time.time) {
+				if (timers.Contains (timer) && timer.frame < frame && timer.due <= Time.time) {
 					timers.Remove (timer);
 					if (timer.repeat >= 0) {
 						timer.due += timer.repeat;
@@ -508,9 +508,15 @@ namespace UnityEngine {
 			return objects.Where (g => !g.destroyed && g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ()).Where (s => s.enabled && s.awoken).ToList ();
 		}
 
-		/// <summary>Runs a coroutine to its next yield and files it to resume after that.</summary>
+		/// <summary>Runs a coroutine to its next yield and files it to resume after that; an
+		/// exception ends it and is logged.</summary>
 		internal static void Step (Routine routine) {
-			if (!routine.routine.MoveNext ()) {
+			try {
+				if (!routine.routine.MoveNext ()) {
+					return;
+				}
+			} catch (Exception e) {
+				Debug.Log (e);
 				return;
 			}
 			WaitForSeconds wait = routine.routine.Current as WaitForSeconds;

@@ -48,7 +48,9 @@ static class Game {
 				while (true) {
 					using (TcpClient client = listener.AcceptTcpClient ()) {
 						NetworkStream stream = client.GetStream ();
-						stream.Read (new byte[8192], 0, 8192);
+						StreamReader request = new StreamReader (stream);
+						while (!string.IsNullOrEmpty (request.ReadLine ())) {
+						}
 						byte[] answer = System.Text.Encoding.ASCII.GetBytes ("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
 						stream.Write (answer, 0, answer.Length);
 					}
