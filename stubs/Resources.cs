@@ -77,9 +77,9 @@ namespace UnityEngine {
 		}
 
 		static object Value (Type type, string value, Dictionary<string, GameObject> objects) {
-			if (type == typeof (Vector3) || type == typeof (Vector2)) {
+			if (type == typeof (Vector3)) {
 				float[] xy = value.Split (',').Select (float.Parse).ToArray ();
-				return type == typeof (Vector3) ? (object)new Vector3 (xy[0], xy[1]) : new Vector2 (xy[0], xy[1]);
+				return new Vector3 (xy[0], xy[1]);
 			}
 			if (type == typeof (GameObject)) {
 				return objects[value];
