@@ -131,21 +131,19 @@ public class GameoverPanelScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Counts from the saved total to total plus earned, 0.1 s per step; the new total is saved
-	/// only when the loop ends.
+	/// Saves the new total at once, then counts the label from the old total up to it, 0.1 s per
+	/// step.
 	/// </summary>
 	IEnumerator IncrementStars(int number) {
 		int i = PlayerPrefs.GetInt ("StarCount");
 		int total = i + number;
+		PlayerPrefs.SetInt ("StarCount", total);
 
 		while (i <= total) {
 			starLable.GetComponent<UILabel> ().text = i.ToString ();
 			i++;			
 			yield return new WaitForSeconds(0.1f); 
 		}
-
-		// The loop stops with i one past total, so i - 1 is the new total.
-		PlayerPrefs.SetInt ("StarCount", i - 1);
 	}
 
 	public void StartButtonClick(){

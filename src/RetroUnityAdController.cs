@@ -33,7 +33,7 @@ public class RetroUnityAdController : MonoBehaviour {
 		this.player = player;
 		if (Advertisement.IsReady("chance")) {
 			var options = new ShowOptions { resultCallback = HandleChanceResult };
-			Advertisement.Show("rewardedVideo", options);
+			Advertisement.Show("chance", options);
 		} else {
 			RetroGameController.retroGameController.InitiateInternetPopup();
 		}

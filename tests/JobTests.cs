@@ -71,6 +71,8 @@ public class JobTests {
 		// The next crash ends the race with no second offer.
 		Assert.True (Game.WaitFor (() => Game.Find ("GameoverPanel") != null, 60));
 		Assert.Equal (1, Game.Count ("ChanceAd"));
+		// The placement shown is the one whose readiness was checked.
+		Assert.Equal (1, Game.Count ("Ad chance: Finished"));
 	}
 
 	[Fact]
@@ -80,6 +82,8 @@ public class JobTests {
 		Game.PlayUntilCrash ();
 		Game.Click ("Popup/No");
 		Assert.Null (Game.Find ("GamePanel"));
+		// The earned stars are saved at once, so leaving before the count-up ends keeps them.
+		Assert.Equal (15, PlayerPrefs.GetInt ("StarCount"));
 		int score = GameDataController.Score;
 		Assert.Equal (score, PlayerPrefs.GetInt ("HighScore"));
 		Assert.Equal (score.ToString (), Game.Label ("GameoverPanel/Best"));
