@@ -8,7 +8,7 @@ public class EnemyMovement : MonoBehaviour {
 
         // Looks the container up by scene path, so the hierarchy must keep
         // "BottomAnchor/EnemyContainer" or this stays null and recycling fails.
-        RefEnemyController = GameObject.Find("BottomAnchor/EnemyContainer").GetComponent(typeof(EnemyController)) as EnemyController;
+        RefEnemyController = GameObject.Find("BottomAnchor/EnemyContainer").GetComponent<EnemyController>();
 
 	}
 
