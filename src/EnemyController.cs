@@ -161,8 +161,8 @@ public class EnemyController : MonoBehaviour {
 	/// Picks random cars until a free one at idlePositionX turns up. If none is free this keeps
 	/// calling itself with no limit; fewer than 8 in the list returns null.
 	/// </summary>
-	public GameObject ChooseRandomEnemy(List<GameObject> i) {
-		int listLength = i.Count;
+	public GameObject ChooseRandomEnemy(List<GameObject> enemies) {
+		int listLength = enemies.Count;
 		if (listLength < 8) {
 			Debug.Log ("Please introduce atleast 8 enemy cars");
 			return null;
@@ -170,10 +170,10 @@ public class EnemyController : MonoBehaviour {
 
 		int randomEnemy = UnityEngine.Random.Range (0, listLength);
 
-		GameObject enemy = i [randomEnemy];
+		GameObject enemy = enemies [randomEnemy];
 
 		if (enemy.transform.localPosition.x != idlePositionX) {
-			enemy = ChooseRandomEnemy (i);
+			enemy = ChooseRandomEnemy (enemies);
 		}
 
 		return enemy;
