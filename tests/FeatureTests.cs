@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test for each job, through the host's scene and the prefabs.</summary>
-public class JobTests {
+/// <summary>One short test for each feature, through the host's scene and the prefabs.</summary>
+public class FeatureTests {
 	static float[] lanes = { -130, -40, 50 };
 
 	[Fact]
